@@ -414,7 +414,7 @@ public class MainManager : MonoBehaviour
                         WeaponData data = wObj.GetComponent<WeaponData>();
                         if (data)
                         {
-                            data.SetWeapon(targetX, mainSlot);
+                            data.SetWeapon(targetX, targetY);
                         }
                         else
                         {

@@ -542,8 +542,8 @@ public class StageMgr : MonoBehaviour
             {
                 for (int typeNo = 2; typeNo < typeNum; typeNo++)
                 {
-                    float rate = MainManager.I.GetAppearanceRate((WEAPON_TYPE)typeNo);
-                    rateTotal += rate;
+                    float rate2 = MainManager.I.GetAppearanceRate((WEAPON_TYPE)typeNo);
+                    rateTotal += rate2;
                     if (r < rateTotal)
                     {
                         num = typeNo;

@@ -603,6 +603,9 @@ public static class CommonDefine
 			case RANDOM_SUPPORT.OverDrive:
 				_support = "Over Drive";
 				break;
+			case RANDOM_SUPPORT.SuperDrone:
+				_support = "Super Drone";
+				break;
 		}
 		return _support;
 	}

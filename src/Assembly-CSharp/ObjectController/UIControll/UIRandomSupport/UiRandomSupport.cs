@@ -60,7 +60,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     {
         if (!this.IsCurrentState(State.None)) return;
 
-        if(GameArchive.I.CurrentSupport != RANDOM_SUPPORT.Non)
+        if(GameArchive.I.CurrentSupport != RANDOM_SUPPORT.None)
         {
             // 対応機能を設置済み
             SoundMgr.I.PlaySe(SeType.Button_NoAct);

@@ -58,7 +58,7 @@ public class DockGarage : MonoBehaviour
         m_ValueText.text = m_Cost.ToString();
 
 
-        if (GameArchive.I.CurrentShipType != SHIP_TYPE.Ship_01)
+        if (GameArchive.I.CurrentShipType != SHIP_TYPE.None)
         {
             // 現在の戦闘艇がShip_01じゃない
             m_ShipsParent.gameObject.SetActive(false);

@@ -195,7 +195,7 @@ public class MainFlow : StateObjectBase<MainFlow, MainFlow.State>
 
                         MainManager.I.UpdateStageRate();
                     }
-                    else if (GameArchive.I.CurrentDifficulty == Difficulty.Casual && StageMgr.I.EnemyHpRate > 1f)
+                    else if (GameArchive.I.CurrentDifficulty == DIFFICULTY.Casual && StageMgr.I.EnemyHpRate > 1f)
                     {
                         Owner.ChangeState(State.Result);
                     }

@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+// The player's hands: push, slide, stick, release, wait, show. After each line it reports what changed:
+// the scene, the texts, and the log lines the game printed meanwhile.
+public class Commands
+{
+    const float FRAME = 1f / 30f;
+
+    readonly StringWriter m_Out = new StringWriter();
+    Dictionary<string, string> m_Texts = new Dictionary<string, string>();
+    string m_Scene = "";
+
+    public static Commands Boot(string _prefsPath, int _seed)
+    {
+        EngineLoop.Reset();
+        PlayerPrefs.FilePath = _prefsPath;
+        UnityEngine.Random.InitState(_seed);
+        Scenes.Register();
+        Commands commands = new Commands();
+        Console.SetOut(commands.m_Out);
+        EngineLoop.LoadScene(CommonDefine.GetSceneString(SCENE.GameStart));
+        EngineLoop.RunSeconds(0.5f);
+        commands.Report();
+        return commands;
+    }
+
+    public string Run(string _line)
+    {
+        string[] words = _line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) { return Flush(); }
+        try
+        {
+            switch (words[0])
+            {
+                case "push": Push(words); break;
+                case "slide": Slide(words); break;
+                case "stick": Stick(words[1], new Vector2(Num(words[2]), Num(words[3]))); break;
+                case "release": Release(words[1]); break;
+                case "wait": EngineLoop.RunSeconds(Num(words[1])); break;
+                case "show": Show(); break;
+                default: m_Out.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        catch (Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null) { e = e.InnerException; }
+            m_Out.WriteLine("error: " + e.Message);
+        }
+        EngineLoop.RunFrame(FRAME);
+        Report();
+        return Flush();
+    }
+
+    public string Flush()
+    {
+        string s = m_Out.ToString();
+        m_Out.GetStringBuilder().Clear();
+        return s;
+    }
+
+    static float Num(string _s)
+    {
+        return float.Parse(_s, CultureInfo.InvariantCulture);
+    }
+
+    // push <object or component>[#n] <method> [args]
+    void Push(string[] _words)
+    {
+        string target = _words[1];
+        int index = 1;
+        int hash = target.IndexOf('#');
+        if (hash >= 0)
+        {
+            index = int.Parse(target.Substring(hash + 1));
+            target = target.Substring(0, hash);
+        }
+        string method = _words[2];
+        string[] args = _words.Skip(3).ToArray();
+
+        List<MonoBehaviour> found = new List<MonoBehaviour>();
+        foreach (GameObject go in EngineLoop.AllObjects().Where(o => o.activeInHierarchy))
+        {
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                if ((go.name == target || mb.GetType().Name == target) && Find(mb, method, args.Length) != null)
+                {
+                    found.Add(mb);
+                    break;
+                }
+            }
+        }
+        if (found.Count < index)
+        {
+            m_Out.WriteLine("no button " + _words[1] + " " + method);
+            return;
+        }
+        MonoBehaviour live = found[index - 1];
+        MethodInfo m = Find(live, method, args.Length);
+        ParameterInfo[] ps = m.GetParameters();
+        object[] values = new object[ps.Length];
+        for (int i = 0; i < ps.Length; i++)
+        {
+            Type t = ps[i].ParameterType;
+            values[i] = t.IsEnum ? Enum.Parse(t, args[i]) : Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+        }
+        m.Invoke(live, values);
+    }
+
+    static MethodInfo Find(MonoBehaviour _mb, string _method, int _argc)
+    {
+        return _mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .FirstOrDefault(m => m.Name == _method && m.GetParameters().Length == _argc);
+    }
+
+    // slide <slider> <value>
+    void Slide(string[] _words)
+    {
+        Slider slider = EngineLoop.AllObjects().Where(o => o.activeInHierarchy && o.name == _words[1])
+            .Select(o => o.GetComponent<Slider>()).FirstOrDefault(s => s != null);
+        if (slider == null)
+        {
+            m_Out.WriteLine("no slider " + _words[1]);
+            return;
+        }
+        slider.value = Num(_words[2]);
+        slider.onValueChanged.Invoke(slider.value);
+    }
+
+    static TouchController StickOf(string _side)
+    {
+        string name = _side == "left" ? "LeftStick" : "RightStick";
+        return EngineLoop.AllObjects().Where(o => o.activeInHierarchy && o.name == name)
+            .Select(o => o.GetComponent<TouchController>()).FirstOrDefault(t => t != null);
+    }
+
+    // stick left|right <x> <y>: a thumb put on the stick's centre and dragged by (x, y) of its radius
+    void Stick(string _side, Vector2 _dir)
+    {
+        TouchController stick = StickOf(_side);
+        Vector2 centre = stick.transform.position;
+        stick.OnPointerDown(new PointerEventData { position = centre });
+        stick.OnDrag(new PointerEventData { position = centre + _dir * 100f });
+    }
+
+    void Release(string _side)
+    {
+        TouchController stick = StickOf(_side);
+        stick.OnPointerUp(new PointerEventData { position = stick.transform.position });
+    }
+
+    static string PathOf(Transform _t)
+    {
+        return _t.parent == null ? _t.name : PathOf(_t.parent) + "/" + _t.name;
+    }
+
+    Dictionary<string, string> Texts()
+    {
+        Dictionary<string, string> texts = new Dictionary<string, string>();
+        foreach (GameObject go in EngineLoop.AllObjects().Where(o => o.activeInHierarchy))
+        {
+            Text text = go.GetComponent<Text>();
+            TextMesh mesh = go.GetComponent<TextMesh>();
+            string value = text != null ? text.text : mesh != null ? mesh.text : null;
+            if (value != null) { texts[PathOf(go.transform)] = value; }
+        }
+        return texts;
+    }
+
+    static string OneLine(string _s)
+    {
+        return (_s ?? "").Replace("\n", " | ");
+    }
+
+    void Report()
+    {
+        if (EngineLoop.CurrentScene != m_Scene)
+        {
+            m_Scene = EngineLoop.CurrentScene;
+            m_Out.WriteLine("scene: " + m_Scene);
+        }
+        Dictionary<string, string> now = Texts();
+        foreach (KeyValuePair<string, string> kv in now)
+        {
+            string before;
+            if (!m_Texts.TryGetValue(kv.Key, out before) || before != kv.Value)
+            {
+                m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value));
+            }
+        }
+        m_Texts = now;
+    }
+
+    // the scene, the flow states, every active text
+    void Show()
+    {
+        m_Out.WriteLine("scene: " + EngineLoop.CurrentScene);
+        foreach (string state in States()) { m_Out.WriteLine("state: " + state); }
+        foreach (KeyValuePair<string, string> kv in Texts()) { m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value)); }
+    }
+
+    // the current state of every live state machine (StateObjectBase), as "Owner.State"
+    public static IEnumerable<string> States()
+    {
+        foreach (GameObject go in EngineLoop.AllObjects())
+        {
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo isCurrent = mb.GetType().GetMethod("IsCurrentState");
+                if (isCurrent == null) { continue; }
+                Type stateType = isCurrent.GetParameters()[0].ParameterType;
+                foreach (object s in Enum.GetValues(stateType))
+                {
+                    bool current = false;
+                    try { current = (bool)isCurrent.Invoke(mb, new[] { s }); } catch (TargetInvocationException) { }
+                    if (current) { yield return mb.GetType().Name + "." + s; }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+public enum BgmType
+{
+    InDock01,
+    InDock02,
+    InDock03,
+    InGame01,
+    InGame02,
+    InGame03,
+    InGame04,
+    InGame05,
+    InGame06,
+    InGame07,
+    InGame08,
+    InGame09,
+    InGame10,
+    InGame11,
+    InGame12,
+    InGame13,
+    Voyage,
+    Result,
+}

@@ -1,0 +1,9 @@
+public enum DIFFICULTY
+{
+    SpaceTrucker,
+    StarFighter,
+    GaracticAce,
+    Easy = SpaceTrucker,
+    Normal = SpaceTrucker,
+    Casual = SpaceTrucker,
+}

@@ -1,0 +1,21 @@
+public enum ENEMY_SPAWN_AREA
+{
+    Free,
+    UpLeft,
+    UpRight,
+    BottomLeft,
+    BottomRight,
+    UpLine,
+    BottomLine,
+    LeftLine,
+    RightLine,
+    Center,
+    PlayerPos,
+    LoopLine,
+    LoopBox4,
+    PlayerAround,
+    CenterAroundWide,
+    PlayerAroundModeVoyage,
+    RandomCorner,
+    RandomLine,
+}

@@ -1,0 +1,23 @@
+public enum EnemyNo
+{
+    None,
+    Zako,
+    ZakoMove,
+    ZakoMoveHard,
+    ZakoMoveFast,
+    Warm,
+    Rotater,
+    Rocket,
+    ZakoMoveAndStop,
+    ZakoFreeMove,
+    ComeEscape,
+    LineMove,
+    MiniRotater,
+    BounceSpeeder,
+    ZakoAround,
+    RocketTargetCenter,
+    BossCircle,
+    CoverKiller,
+    Pirate,
+    RandomEnemy,
+}

@@ -1,0 +1,5 @@
+public enum FRAMERATE
+{
+    FPS_30,
+    FPS_60,
+}

@@ -1,0 +1,10 @@
+public enum ITEM_EFFECT
+{
+    AddBomb,
+    AddCash,
+    AddScore,
+    Repair,
+    SpawnWeapon,
+    WeaponSlot,
+    AddDrone,
+}

@@ -1,0 +1,6 @@
+public enum LOCAL_DATA
+{
+    GameData,
+    TutorialData,
+    RankingData,
+}

@@ -1,0 +1,8 @@
+public enum MAIN_EFFECT
+{
+    EnemySpawn,
+    HitDamageWeapon,
+    PlayerMiss,
+    PlayerDeath,
+    ResurrectComeBack,
+}

@@ -1,0 +1,5 @@
+public enum MODE
+{
+    Main,
+    Voyage,
+}

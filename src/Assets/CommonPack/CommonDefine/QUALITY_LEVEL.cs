@@ -1,0 +1,5 @@
+public enum QUALITY_LEVEL
+{
+    LEVEL_LOW,
+    LEVEL_HIGH,
+}

@@ -1,0 +1,5 @@
+public enum REGION
+{
+    JAPANESE,
+    ENGLISH,
+}

@@ -1,0 +1,7 @@
+public enum SCENE
+{
+    NONE,
+    GameStart,
+    Dock,
+    Main,
+}

@@ -1,0 +1,7 @@
+public enum UPGRADE
+{
+    Weapon,
+    Ship,
+    Bomb,
+    Drone,
+}

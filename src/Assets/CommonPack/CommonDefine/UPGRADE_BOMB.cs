@@ -1,0 +1,7 @@
+public enum UPGRADE_BOMB
+{
+    None,
+    Num,
+    Range,
+    Time,
+}

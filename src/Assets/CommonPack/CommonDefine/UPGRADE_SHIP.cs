@@ -1,0 +1,7 @@
+public enum UPGRADE_SHIP
+{
+    None,
+    Remain,
+    WeaponScaner,
+    Size,
+}

@@ -1,0 +1,7 @@
+public enum VOYAGE_EVENT
+{
+    Rescue,
+    HuntBoss,
+    Bounty,
+    TreasureHunt,
+}

@@ -1,0 +1,6 @@
+public enum WALL_DURABILITY
+{
+    Soft,
+    Middle,
+    MostHard,
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class WeaponParam
+{
+    public int Damage;
+    public float MoveSpeed;
+}
