@@ -18,6 +18,7 @@ public class Commands
     readonly StringWriter m_Out = new StringWriter();
     Dictionary<string, string> m_Texts = new Dictionary<string, string>();
     string m_Scene = "";
+    string m_Music = "";
 
     public static Commands Boot(string _prefsPath, int _seed)
     {
@@ -165,7 +166,7 @@ public class Commands
     Dictionary<string, string> Texts()
     {
         Dictionary<string, string> texts = new Dictionary<string, string>();
-        foreach (GameObject go in EngineLoop.AllObjects().Where(o => o.activeInHierarchy))
+        foreach (GameObject go in EngineLoop.AllObjects().Where(o => o.activeInHierarchy && o.transform.lossyScale.x != 0f && o.transform.lossyScale.y != 0f))
         {
             Text text = go.GetComponent<Text>();
             TextMesh mesh = go.GetComponent<TextMesh>();
@@ -187,6 +188,13 @@ public class Commands
             m_Scene = EngineLoop.CurrentScene;
             m_Out.WriteLine("scene: " + m_Scene);
         }
+        AudioSource bgm = SoundMgr.I ? SoundMgr.I.CurrentBgmSource : null;
+        string music = bgm != null && bgm.clip != null && bgm.isPlaying ? bgm.clip.name : "";
+        if (music != m_Music)
+        {
+            m_Music = music;
+            m_Out.WriteLine("music: " + (music == "" ? "(none)" : music));
+        }
         Dictionary<string, string> now = Texts();
         foreach (KeyValuePair<string, string> kv in now)
         {
@@ -204,6 +212,8 @@ public class Commands
     {
         m_Out.WriteLine("scene: " + EngineLoop.CurrentScene);
         foreach (string state in States()) { m_Out.WriteLine("state: " + state); }
+        Transform ship = PlayerControlerDock.I ? PlayerControlerDock.I.GetPlayerTransf : PlayerControler.I ? PlayerControler.I.GetPlayerTransf : null;
+        if (ship != null) { m_Out.WriteLine("ship: (" + ship.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + ship.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")"); }
         foreach (KeyValuePair<string, string> kv in Texts()) { m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value)); }
     }
 

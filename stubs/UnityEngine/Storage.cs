@@ -168,7 +168,12 @@ namespace UnityEngine
         public static void Log(object _message) { Console.Out.WriteLine(_message); }
         public static void LogWarning(object _message) { Console.Out.WriteLine("Warning: " + _message); }
         public static void LogError(object _message) { Console.Out.WriteLine("Error: " + _message); }
-        public static void LogException(Exception _exception) { Console.Out.WriteLine("Exception: " + _exception); }
+        // One line, as Unity's console shows it: the exception and where it was thrown.
+        public static void LogException(Exception _exception)
+        {
+            string at = (_exception.StackTrace ?? "").Split('\n')[0].Trim();
+            Console.Out.WriteLine(_exception.GetType().Name + ": " + _exception.Message + (at.Length > 0 ? " (" + at + ")" : ""));
+        }
     }
 
     public enum SystemLanguage { English = 10, Japanese = 22 }
