@@ -133,7 +133,6 @@ public class Commands
             return;
         }
         slider.value = Num(_words[2]);
-        slider.onValueChanged.Invoke(slider.value);
     }
 
     static TouchController StickOf(string _side)
@@ -214,7 +213,23 @@ public class Commands
         foreach (string state in States()) { m_Out.WriteLine("state: " + state); }
         Transform ship = PlayerControlerDock.I ? PlayerControlerDock.I.GetPlayerTransf : PlayerControler.I ? PlayerControler.I.GetPlayerTransf : null;
         if (ship != null) { m_Out.WriteLine("ship: (" + ship.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + ship.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")"); }
+        if (ship != null) { foreach (string seen in Seen(ship.position)) { m_Out.WriteLine("see: " + seen); } }
         foreach (KeyValuePair<string, string> kv in Texts()) { m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value)); }
+    }
+
+    // What the screen shows around the ship in Main, nearest first: enemies, weapons lying free, cash, the
+    // stage item and bombs, rescue pods and their crew, treasure, supernovas.
+    static IEnumerable<string> Seen(Vector2 _from)
+    {
+        Type[] kinds = { typeof(EnemyCommonParam), typeof(WeaponData), typeof(MoneyObj), typeof(StageItem), typeof(StageBomb),
+            typeof(RescuePod), typeof(Human), typeof(Treasure), typeof(Supernova) };
+        return EngineLoop.AllObjects()
+            .Where(o => o.activeInHierarchy && o.GetComponents<MonoBehaviour>().Any(mb => kinds.Contains(mb.GetType())))
+            .Where(o => { WeaponData w = o.GetComponent<WeaponData>(); return w == null || !w.m_IsSet; })
+            .Select(o => new { o.name, pos = (Vector2)o.transform.position })
+            .OrderBy(s => Vector2.Distance(_from, s.pos))
+            .Take(15)
+            .Select(s => s.name.Replace("(Clone)", "") + " (" + s.pos.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + s.pos.y.ToString("0.0", CultureInfo.InvariantCulture) + ")");
     }
 
     // the current state of every live state machine (StateObjectBase), as "Owner.State"

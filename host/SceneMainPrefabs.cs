@@ -215,7 +215,7 @@ public static partial class Scenes
             { EnemyNo.LineMove, (20, 0.5f, 15) },         { EnemyNo.MiniRotater, (120, 1f, 4) },
             { EnemyNo.BounceSpeeder, (30, 0.5f, 12) },    { EnemyNo.ZakoAround, (20, 0.5f, 20) },
             { EnemyNo.RocketTargetCenter, (30, 0.5f, 12) }, { EnemyNo.BossCircle, (3000, 3f, 2) },
-            { EnemyNo.CoverKiller, (60, 0.7f, 8) },       { EnemyNo.Pirate, (400, 0.8f, 1) },
+            { EnemyNo.CoverKiller, (60, 0.7f, 8) },       { EnemyNo.Pirate, (200, 0.8f, 1) },
         };
         GameObject Enemy(EnemyNo _no)
         {
@@ -364,7 +364,8 @@ public static partial class Scenes
             };
         }
 
-        // index = planet number (a run starts on Planet 1; 0 is never played); past the table the planets are endless
+        // index = planet number (a run starts on Planet 1; 0 is never played); past the table the planets are endless.
+        // A Space Trucker run ends on reaching a planet whose enemies are tougher than 1x (MainFlow): here Planet 5.
         p.Stages = new[]
         {
             S(30f, 0, 1f, false, G(EnemyNo.Zako, 6, ENEMY_SPAWN_AREA.Free, 1f)),
@@ -380,15 +381,15 @@ public static partial class Scenes
                 G(EnemyNo.LineMove, 8, ENEMY_SPAWN_AREA.LoopLine, 0.5f, 12f),
                 G(EnemyNo.ZakoMoveFast, 6, ENEMY_SPAWN_AREA.RandomCorner, 1f, 20f)),
             // Planet 3: the boss planet (the BossCircle comes at once; escorts come from the endless groups)
-            S(10f, 2, 1.2f, true, G(EnemyNo.Zako, 4, ENEMY_SPAWN_AREA.Free, 1f)),
+            S(10f, 2, 1f, true, G(EnemyNo.Zako, 4, ENEMY_SPAWN_AREA.Free, 1f)),
             // Planet 4
-            S(35f, 3, 1.3f, false,
+            S(35f, 3, 1f, false,
                 G(EnemyNo.Rocket, 6, ENEMY_SPAWN_AREA.RandomLine, 1f, 0f),
                 G(EnemyNo.MiniRotater, 1, ENEMY_SPAWN_AREA.Center, 0f, 5f),
                 G(EnemyNo.ZakoMoveHard, 6, ENEMY_SPAWN_AREA.PlayerPos, 2f, 12f),
                 G(EnemyNo.ZakoAround, 10, ENEMY_SPAWN_AREA.PlayerAround, 0f, 22f)),
             // Planet 5
-            S(40f, 4, 1.5f, false,
+            S(40f, 4, 1.2f, false,
                 G(EnemyNo.RandomEnemy, 10, ENEMY_SPAWN_AREA.Free, 1f, 0f),
                 G(EnemyNo.Rotater, 1, ENEMY_SPAWN_AREA.Center, 0f, 8f),
                 G(EnemyNo.CoverKiller, 4, ENEMY_SPAWN_AREA.RandomLine, 2f, 15f),

@@ -11,12 +11,12 @@ namespace UnityEngine
 
         public bool enabled
         {
-            get { return m_Enabled; }
+            get => m_Enabled;
             set
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                if (this is MonoBehaviour) EngineLoop.Refresh((MonoBehaviour)this);
+                if (this is MonoBehaviour) EngineLoop.Refresh((MonoBehaviour)this);   // OnEnable / OnDisable
             }
         }
     }
@@ -28,12 +28,9 @@ namespace UnityEngine
         internal bool m_Started;
         internal List<Coroutine> m_Coroutines;
 
-        public Coroutine StartCoroutine(IEnumerator _routine) { return EngineLoop.StartCoroutine(this, _routine); }
-
-        public void StopCoroutine(Coroutine _routine)
-        {
-            if (_routine != null) _routine.m_Done = true;
-        }
+        // Runs to its first yield at once; stops when the object is deactivated or destroyed.
+        public Coroutine StartCoroutine(IEnumerator _routine) => EngineLoop.StartCoroutine(this, _routine);
+        public void StopCoroutine(Coroutine _routine) { if (_routine != null) _routine.m_Done = true; }
 
         public void Invoke(string _methodName, float _time) { EngineLoop.Invoke(this, _methodName, _time); }
     }

@@ -18,8 +18,8 @@ namespace UnityEngine
 
         public Vector2 position
         {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+            get => transform.position;
+            set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
     }
 
@@ -72,7 +72,7 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
 
-        public ShapeModule shape { get { return new ShapeModule(this); } }
+        public ShapeModule shape => new ShapeModule(this);
 
         // Writes through to its particle system, as Unity's modules do.
         public struct ShapeModule
@@ -81,8 +81,8 @@ namespace UnityEngine
 
             internal ShapeModule(ParticleSystem _owner) { m_Owner = _owner; }
 
-            public float arc { get { return m_Owner.m_ShapeArc; } set { m_Owner.m_ShapeArc = value; } }
-            public Vector3 rotation { get { return m_Owner.m_ShapeRotation; } set { m_Owner.m_ShapeRotation = value; } }
+            public float arc { get => m_Owner.m_ShapeArc; set => m_Owner.m_ShapeArc = value; }
+            public Vector3 rotation { get => m_Owner.m_ShapeRotation; set => m_Owner.m_ShapeRotation = value; }
         }
     }
 

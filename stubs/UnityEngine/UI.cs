@@ -37,7 +37,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
 
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class Text : Graphic
@@ -57,20 +57,18 @@ namespace UnityEngine.UI
         [Serializable]
         public class SliderEvent : Events.UnityEvent<float> { }
 
-        public float minValue;
-        public float maxValue = 1f;
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public SliderEvent onValueChanged => m_OnValueChanged;
 
-        // Clamped to min..max; a change fires onValueChanged, as in Unity.
+        // Kept within 0..1 (Unity's default range); a change fires onValueChanged, as in Unity.
         public float value
         {
-            get { return m_Value; }
+            get => m_Value;
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == m_Value) return;
                 m_Value = v;
                 m_OnValueChanged.Invoke(v);

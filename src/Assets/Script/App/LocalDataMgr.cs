@@ -8,7 +8,7 @@ public class LocalDataMgr : MonoBehaviour
     public class GameData
     {
         public int m_Cash;
-        public int m_ShipUnlockLv;
+        public int m_ShipUnlockLv = 1;   // CommonDefine.GetNextUnlockExp: Lv0 has no span (0 → 0) and would stall the result's exp bar
         public int m_CurrentPaletteNo;
         public bool m_HaveGift;
         public int m_CountGift;
