@@ -214,6 +214,7 @@ public class Commands
         Transform ship = PlayerControlerDock.I ? PlayerControlerDock.I.GetPlayerTransf : PlayerControler.I ? PlayerControler.I.GetPlayerTransf : null;
         if (ship != null) { m_Out.WriteLine("ship: (" + ship.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + ship.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")"); }
         if (ship != null) { foreach (string seen in Seen(ship.position)) { m_Out.WriteLine("see: " + seen); } }
+        if (MainManager.I) { m_Out.WriteLine("weapons fitted: " + MainManager.I.EquipedWeaponNum + " of " + MainManager.I.EquipWeaponMax); }
         foreach (KeyValuePair<string, string> kv in Texts()) { m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value)); }
     }
 
