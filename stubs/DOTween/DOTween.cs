@@ -7,11 +7,6 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
-        {
-            return new Tweener(null, duration, () => { float s = getter(); return k => setter(s + (endValue - s) * k); });
-        }
-
         public static Tweener To(Func<int> getter, Action<int> setter, int endValue, float duration)
         {
             return new Tweener(null, duration, () => { int s = getter(); return k => setter((int)Math.Round(s + (endValue - s) * (double)k)); });

@@ -131,11 +131,9 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public bool CompareTag(string _tag) => m_GameObject.CompareTag(_tag);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool _includeInactive = false) => m_GameObject.GetComponentInChildren<T>(_includeInactive);
         public T[] GetComponentsInChildren<T>(bool _includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(_includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();

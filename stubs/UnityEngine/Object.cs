@@ -41,7 +41,6 @@ namespace UnityEngine
             t.gameObject.m_Kept = true;
         }
 
-        public static T Instantiate<T>(T _original) where T : Object => Clone(_original, null, true, false, Vector3.zero, Quaternion.identity);
         public static T Instantiate<T>(T _original, Transform _parent) where T : Object => Clone(_original, _parent, false, false, Vector3.zero, Quaternion.identity);
         public static T Instantiate<T>(T _original, Transform _parent, bool _worldPositionStays) where T : Object => Clone(_original, _parent, _worldPositionStays, false, Vector3.zero, Quaternion.identity);
         public static T Instantiate<T>(T _original, Vector3 _position, Quaternion _rotation) where T : Object => Clone(_original, null, false, true, _position, _rotation);

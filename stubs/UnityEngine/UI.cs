@@ -15,7 +15,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
-        public void AddListener(UnityAction _call) { m_Calls.Add(_call); }
         public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
     }
 

@@ -20,9 +20,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 _a, Vector2 _b) => new Vector2(_a.x + _b.x, _a.y + _b.y);
         public static Vector2 operator -(Vector2 _a, Vector2 _b) => new Vector2(_a.x - _b.x, _a.y - _b.y);
-        public static Vector2 operator -(Vector2 _a) => new Vector2(-_a.x, -_a.y);
         public static Vector2 operator *(Vector2 _a, float _d) => new Vector2(_a.x * _d, _a.y * _d);
-        public static Vector2 operator *(float _d, Vector2 _a) => _a * _d;
         public static Vector2 operator /(Vector2 _a, float _d) => new Vector2(_a.x / _d, _a.y / _d);
         public static bool operator ==(Vector2 _a, Vector2 _b) { Vector2 d = _a - _b; return d.x * d.x + d.y * d.y < 1E-10f; }
         public static bool operator !=(Vector2 _a, Vector2 _b) => !(_a == _b);
@@ -50,10 +48,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 _a, Vector3 _b) => new Vector3(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);
         public static Vector3 operator -(Vector3 _a, Vector3 _b) => new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
-        public static Vector3 operator -(Vector3 _a) => new Vector3(-_a.x, -_a.y, -_a.z);
         public static Vector3 operator *(Vector3 _a, float _d) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
-        public static Vector3 operator *(float _d, Vector3 _a) => _a * _d;
-        public static Vector3 operator /(Vector3 _a, float _d) => new Vector3(_a.x / _d, _a.y / _d, _a.z / _d);
         public static bool operator ==(Vector3 _a, Vector3 _b) { Vector3 d = _a - _b; return d.x * d.x + d.y * d.y + d.z * d.z < 1E-10f; }
         public static bool operator !=(Vector3 _a, Vector3 _b) => !(_a == _b);
 
@@ -171,7 +166,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Color(Vector4 _v) => new Color(_v.x, _v.y, _v.z, _v.w);
-        public static implicit operator Vector4(Color _c) => new Vector4(_c.r, _c.g, _c.b, _c.a);
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
