@@ -233,6 +233,20 @@ public class MainTests
     }
 
     [Fact]
+    public void AStageItemLeftAloneGoesWithItsPlanetAndTheNextPlanetRollsAgain()
+    {
+        using (Play play = Run(_seed: 7))   // Planets 1 and 2 both draw a stage item
+        {
+            StageItem item = Live<StageItem>().Single();
+            string s = play.Do("wait 33");
+            Assert.Contains("Canvas/ZoneText: Planet 2", s);
+            Assert.False(item);
+            Assert.Single(Live<StageItem>());
+            Assert.Equal("20", Text("StageItemText"));
+        }
+    }
+
+    [Fact]
     public void Job16_PlayerBomb()
     {
         using (Play play = Run())
