@@ -46,7 +46,7 @@ public class Commands
                 case "slide": Slide(words); break;
                 case "stick": Stick(words[1], new Vector2(Num(words[2]), Num(words[3]))); break;
                 case "release": Release(words[1]); break;
-                case "wait": EngineLoop.RunSeconds(Num(words[1])); break;
+                case "wait": Wait(Num(words[1])); break;
                 case "show": Show(); break;
                 default: m_Out.WriteLine("unknown command: " + words[0]); break;
             }
@@ -135,6 +135,16 @@ public class Commands
         slider.value = Num(_words[2]);
     }
 
+    // wait <seconds>: frame by frame, printing each text as it changes (a log line hides again after a while)
+    void Wait(float _seconds)
+    {
+        for (int i = (int)Math.Round(_seconds * 30.0); i > 0; i--)
+        {
+            EngineLoop.RunFrame(FRAME);
+            Report();
+        }
+    }
+
     static TouchController StickOf(string _side)
     {
         string name = _side == "left" ? "LeftStick" : "RightStick";
@@ -214,23 +224,46 @@ public class Commands
         Transform ship = PlayerControlerDock.I ? PlayerControlerDock.I.GetPlayerTransf : PlayerControler.I ? PlayerControler.I.GetPlayerTransf : null;
         if (ship != null) { m_Out.WriteLine("ship: (" + ship.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + ship.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")"); }
         if (ship != null) { foreach (string seen in Seen(ship.position)) { m_Out.WriteLine("see: " + seen); } }
+        foreach (string sensor in Sensors()) { m_Out.WriteLine("sensor: " + sensor); }
         if (MainManager.I) { m_Out.WriteLine("weapons fitted: " + MainManager.I.EquipedWeaponNum + " of " + MainManager.I.EquipWeaponMax); }
         foreach (KeyValuePair<string, string> kv in Texts()) { m_Out.WriteLine("  " + kv.Key + ": " + OneLine(kv.Value)); }
     }
 
     // What the screen shows around the ship in Main, nearest first: enemies, weapons lying free, cash, the
-    // stage item and bombs, rescue pods and their crew, treasure, supernovas.
+    // stage item and bombs, rescue pods and their crew, treasure, supernovas. The 15 nearest, then the targets
+    // of a Voyage however far: rescue pods, treasure, the pirate, the boss.
     static IEnumerable<string> Seen(Vector2 _from)
     {
         Type[] kinds = { typeof(EnemyCommonParam), typeof(WeaponData), typeof(MoneyObj), typeof(StageItem), typeof(StageBomb),
             typeof(RescuePod), typeof(Human), typeof(Treasure), typeof(Supernova) };
-        return EngineLoop.AllObjects()
+        List<GameObject> seen = EngineLoop.AllObjects()
             .Where(o => o.activeInHierarchy && o.GetComponents<MonoBehaviour>().Any(mb => kinds.Contains(mb.GetType())))
             .Where(o => { WeaponData w = o.GetComponent<WeaponData>(); return w == null || !w.m_IsSet; })
-            .Select(o => new { o.name, pos = (Vector2)o.transform.position })
-            .OrderBy(s => Vector2.Distance(_from, s.pos))
-            .Take(15)
-            .Select(s => s.name.Replace("(Clone)", "") + " (" + s.pos.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + s.pos.y.ToString("0.0", CultureInfo.InvariantCulture) + ")");
+            .OrderBy(o => Vector2.Distance(_from, o.transform.position))
+            .ToList();
+        return seen.Take(15).Concat(seen.Skip(15).Where(IsTarget)).Select(o => Where(o.transform));
+    }
+
+    static bool IsTarget(GameObject _o)
+    {
+        EnemyCommonParam enemy = _o.GetComponent<EnemyCommonParam>();
+        return _o.GetComponent<RescuePod>() || _o.GetComponent<Treasure>()
+            || enemy && (enemy.MyEnmeyNo == EnemyNo.Pirate || enemy.MyEnmeyNo == EnemyNo.BossCircle);
+    }
+
+    // the sensor arrows on screen (toward the treasure and the weapons lying free in a Voyage): what each points at
+    static IEnumerable<string> Sensors()
+    {
+        FieldInfo target = typeof(WeaponSensorEffect).GetField("m_TargetTransf", BindingFlags.Instance | BindingFlags.NonPublic);
+        return EngineLoop.AllObjects().Where(o => o.activeInHierarchy)
+            .Select(o => o.GetComponent<WeaponSensorEffect>()).Where(s => s != null)
+            .Select(s => (Transform)target.GetValue(s)).Where(t => t)
+            .Select(Where);
+    }
+
+    static string Where(Transform _t)
+    {
+        return _t.name.Replace("(Clone)", "") + " (" + _t.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + _t.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")";
     }
 
     // the current state of every live state machine (StateObjectBase), as "Owner.State"
