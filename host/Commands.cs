@@ -141,7 +141,8 @@ public class Commands
         for (int i = (int)Math.Round(_seconds * 30.0); i > 0; i--)
         {
             EngineLoop.RunFrame(FRAME);
-            Report();
+            // a frame that loaded a scene is shown once the scene's objects have started, as the screen shows it
+            if (EngineLoop.AllObjects().SelectMany(o => o.GetComponents<MonoBehaviour>()).All(b => b.m_Started || !b.m_Live)) { Report(); }
         }
     }
 
