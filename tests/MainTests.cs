@@ -144,7 +144,8 @@ public class MainTests
     [Fact]
     public void Job13_PlayAPlanet()
     {
-        using (Play play = Run())
+        // one music track chosen: each planet plays it again
+        using (Play play = Run(_save: () => Play.Save(LOCAL_DATA.GameData, new LocalDataMgr.GameData { m_SelectedMusicList = { (int)BgmType.InGame01 } })))
         {
             // cash is picked up by a fitted weapon's sensor (the cannon's): fly over it
             MainManager.I.SpawnMoney(EnemyNo.Zako, Ship + new Vector2(3f, 0f));
@@ -154,7 +155,7 @@ public class MainTests
 
             // the cannon fires along the nose: an enemy ahead dies for its score
             EnemyCommonParam zako = Enemy(0f, 4f);
-            s = play.Do("wait 2");
+            s = play.Do("wait 2.5");
             Assert.False(zako.gameObject.activeSelf);
             Assert.Contains("StageScoreText: 100", s);
 
@@ -170,11 +171,11 @@ public class MainTests
             s = play.Do("wait 24");
             Assert.Contains("ZoneText: Planet 2", s);
             Assert.Contains("StageRateText: 1.1", s);
-            Assert.Equal(100, MainManager.I.Score);
+            Assert.Equal(200, MainManager.I.Score);   // this kill and a Zako the table put in the line of fire
             Enemy(0f, 4f);
             s = play.Do("wait 2") + play.Do("wait 30");
             Assert.Contains("ZoneText: Planet 3", s);
-            Assert.Equal(210, MainManager.I.Score);
+            Assert.Equal(310, MainManager.I.Score);
 
             // Planet 3 is a boss planet: its timer waits for the boss
             Assert.Single(Live<EnemyCommonParam>(), e => e.MyEnmeyNo == EnemyNo.BossCircle);
@@ -341,6 +342,13 @@ public class MainTests
             Assert.Contains("ShipNameText: Snake", s);
             Assert.True(State("UiResult.UnlockShip"));
 
+            // a later video on the same result, closed early, pays nothing
+            AdMobReward.EndWithoutReward = true;
+            try { s = play.Do("push UiResult PushAdBonusButton", "wait 0.5"); }
+            finally { AdMobReward.EndWithoutReward = false; }
+            Assert.Contains("Could not receive the rewards.", s);
+            Assert.Equal(1000 + cash + 300, LocalDataMgr.I.m_GameData.m_Cash);
+
             play.Do("push UiResult CloseUnlockPanel", "wait 1", "push UiResult PushedRetry", "wait 5");
             Assert.Equal(1, MainManager.I.CurrentStageNo);
             Assert.True(State("MainFlow.Gaming"));
@@ -378,7 +386,11 @@ public class MainTests
     [Fact]
     public void Job20_Voyage()
     {
-        using (Play play = Run(4f, 6f, () => Play.Save(LOCAL_DATA.RankingData, new LocalDataMgr.RankingData { SurvivePlanet = 10 })))
+        using (Play play = Run(4f, 6f, () =>
+        {
+            Play.Save(LOCAL_DATA.RankingData, new LocalDataMgr.RankingData { SurvivePlanet = 10 });
+            Play.Save(LOCAL_DATA.TutorialData, new LocalDataMgr.TutorialData { m_TutoDock = true, m_TutoMain = true, m_TutoRescue = true });
+        }, _seed: 6))
         {
             Assert.True(GameArchive.I.IsModeVoyage);
             Assert.True(State("MainFlow.Gaming"));
@@ -386,7 +398,7 @@ public class MainTests
 
             // a kill scores at once (no planet score)
             Enemy(0f, 4f);
-            string s = play.Do("wait 2");
+            string s = play.Do("wait 2.5");
             Assert.Contains("ScoreText: 100", s);
 
             // endless: no timer ends it; enemies keep coming and get tougher; every 50 s a signal (this seed: a
@@ -413,6 +425,17 @@ public class MainTests
             Assert.Contains("LogText: Rescue! | SCORE +6000", s);
             int rescued = LocalDataMgr.I.m_GameData.m_RescueNum;
             Assert.True(rescued >= 1 && MainManager.I.Score - before >= 6000 * rescued);
+
+            // a supernova grows, shrinks and goes after 13 s; its blinking circle stops with it
+            StageMgr.I.SpawnNovaVoyage();
+            Collider2D nova = Live<Supernova>().Single().GetComponent<Collider2D>();
+            play.Do("wait 13.5");
+            Assert.Empty(Live<Supernova>());
+            bool blink = nova.enabled;
+            play.Do("wait 0.6");
+            Assert.Equal(blink, nova.enabled);
+            play.Do("wait 0.6");
+            Assert.Equal(blink, nova.enabled);
         }
     }
 

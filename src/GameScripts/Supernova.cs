@@ -17,7 +17,7 @@ public class Supernova : MonoBehaviour
             });
         });
 
-        DOVirtual.DelayedCall(1, () => { m_Coll.enabled = !m_Coll.enabled; }, true).SetLoops(-1);
+        DOVirtual.DelayedCall(1, () => { m_Coll.enabled = !m_Coll.enabled; }, true).SetLoops(-1).SetLink(gameObject);
         
     }
 }

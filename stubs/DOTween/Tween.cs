@@ -1,7 +1,7 @@
 // Stands in for DOTween (DG.Tweening): tweens, sequences and the eases the game uses.
 // Plain: tweens advance on UnityEngine.EngineLoop.Tick (scaled time, or unscaled after SetUpdate(true));
 // only the Restart loop type; callbacks run in DOTween's safe mode (an exception is logged, not thrown);
-// a tween whose target object is destroyed is killed (inside a sequence it is skipped).
+// a tween whose target object, or the object given to SetLink, is destroyed is killed (inside a sequence it is skipped).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,12 +22,12 @@ namespace DG.Tweening
         internal int loops = 1;
         internal Ease ease = Ease.OutQuad;
         internal bool unscaled, started, killed, inSequence;
-        internal UnityEngine.Object target;
+        internal UnityEngine.Object target, link;
         internal TweenCallback onStart, onComplete, onStepComplete;
         double m_Elapsed;
         int m_LoopsDone;
 
-        internal bool TargetGone { get { return !ReferenceEquals(target, null) && target == null; } }
+        internal bool TargetGone { get { return (!ReferenceEquals(target, null) && target == null) || (!ReferenceEquals(link, null) && link == null); } }
 
         internal abstract void Startup();
         internal abstract void Render(double time);   // time within the current loop, in seconds

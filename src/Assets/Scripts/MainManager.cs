@@ -447,7 +447,7 @@ public class MainManager : MonoBehaviour
         List<int> musicNoList = new List<int>();
         for (int i = selectedList.Count, n = 0; n < i; n++)
         {
-            if (m_CurrentMusicNo != selectedList[n])
+            if (m_CurrentMusicNo != selectedList[n] || i == 1)
             {
                 musicNoList.Add(selectedList[n]);
             }
@@ -1086,7 +1086,7 @@ public class MainManager : MonoBehaviour
                 m_EquipedWeaponDataList[n].m_NoDamageRemain = CommonDefine.TIME_NODAMAGE_WEAPON;
                 SoundMgr.I.PlaySe(SeType.WeaponDamage);
                 m_EquipedWeaponDataList[n].m_Hp--;
-                EffectMgr.I.PlayEffect(MAIN_EFFECT.HitDamageWeapon, transform.position);
+                EffectMgr.I.PlayEffect(MAIN_EFFECT.HitDamageWeapon, m_EquipedWeaponDataList[n].m_Transf.position);
 
                 if (m_EquipedWeaponDataList[n].m_WeaponType == WEAPON_TYPE.Armor)
                 {

@@ -522,7 +522,7 @@ public class StageMgr : MonoBehaviour
 
 
         int typeNum = System.Enum.GetValues(typeof(WEAPON_TYPE)).Length;
-        int sameWeaponNo = 0;
+        int sameWeaponNo = 1;
         bool findSameWeapon = false;
 
         for (int i = 0; i < spawnNum; i++)

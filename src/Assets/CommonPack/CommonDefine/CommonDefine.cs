@@ -24,7 +24,7 @@ public static class CommonDefine
 		case SCENE.NONE:
 		default:
 			Debug.LogError ( "存在しないシーンが渡されました" );
-			return "SceneGameStart";
+			return "Scene_GameStart";
 		case SCENE.GameStart:
 			return "Scene_GameStart";
 		case SCENE.Dock:

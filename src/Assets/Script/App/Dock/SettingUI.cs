@@ -320,7 +320,6 @@ public class SettingUI : StateObjectBase<SettingUI, SettingUI.State>
         SoundMgr.I.ChangedBgmVolByUser(m_PreBgmVol);
         SoundMgr.I.ChangedSeVolByUser(m_PreSeVol);
 
-        SoundMgr.I.PlaySe(SeType.Button_Cancel);
         CloseSettingPanel();
     }
 

@@ -383,7 +383,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State> {
 		}
 
 		SoundMgr.I.PlaySe(SeType.Button_Act);
-		m_UnlockNewShipPanel.DOScale(1f, 0.3f).SetUpdate(true).OnComplete(() => {
+		m_UnlockNewShipPanel.DOScale(0f, 0.3f).SetUpdate(true).OnComplete(() => {
 			m_UnlockNewShipPanel.gameObject.SetActive(false);
 			ButtonVisible();
 		});
@@ -429,6 +429,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State> {
 		}
 
 		m_NewShipsNameText.text = CommonDefine.GetShipTypeName(_newShipType);
+		Destroy(_dummyObj);
 	}
 
 	public void CheckAd() {
@@ -507,6 +508,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State> {
 	}
 
 	public void PushAdBonusButton() {
+		m_GetReawrd = false;
 		AdMobReward.I.SetEndRewardedHandler(CallBackReward);
 		AdMobReward.I.Show(RcvGetReaward, null);
 	}

@@ -56,6 +56,7 @@ public class EnemyCommonParam : MonoBehaviour
         }
 
         //  スポーンの演出
+        m_ThisTransf.DOKill();
         m_ThisTransf.localScale = Vector3.zero;
         m_ThisTransf.DOScale(1f, CommonDefine.ENEMY_SPAWN_FADE_TIME).SetEase(Ease.InSine).OnComplete(() => {
             m_CanMove = true;

@@ -326,7 +326,7 @@ public class EnemyMgr : MonoBehaviour
                     //  ベクトルが0の場合があり、その時はカウント数で決める
                     if (_vel == Vector2.zero)
                     {
-                        _hougaku = 90 - (_kakudo * _countIndex) * Mathf.Deg2Rad;
+                        _hougaku = (90 - _kakudo * _countIndex) * Mathf.Deg2Rad;
                     }
                     else
                     {
@@ -338,7 +338,7 @@ public class EnemyMgr : MonoBehaviour
                 }
                 else
                 {
-                    _hougaku = 90 - (_kakudo * _countIndex) * Mathf.Deg2Rad;
+                    _hougaku = (90 - _kakudo * _countIndex) * Mathf.Deg2Rad;
                 }
                 _spawnPos.x = _spawnPos.x + _distance * Mathf.Cos(_hougaku);
                 _spawnPos.y = _spawnPos.y + _distance * Mathf.Sin(_hougaku);

@@ -36,7 +36,7 @@ public class Human : MonoBehaviour
 
         //  回転させる
         int _addNum =  Random.Range(-3, 4);
-        m_HumanTransf.DOBlendableLocalRotateBy(new Vector3(0, 0, 360) * _addNum, 10, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+        m_HumanTransf.DOBlendableLocalRotateBy(new Vector3(0, 0, 360) * _addNum, 10, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);
     }
 
     private void OnTriggerEnter2D(Collider2D _coll)

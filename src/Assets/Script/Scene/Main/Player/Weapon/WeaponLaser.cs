@@ -52,6 +52,6 @@ public class WeaponLaser : MonoBehaviour
             .Join(m_LaserTransf.DOLocalMoveY(m_Distance, 0.2f))
             .SetEase(Ease.Linear)
             .AppendInterval(m_Interval)
-            .SetLoops(-1);            
+            .SetLoops(-1).SetLink(gameObject);            
     }
 }
