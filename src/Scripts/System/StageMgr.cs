@@ -689,7 +689,7 @@ public class StageMgr : MonoBehaviour
         result = PlayerControler.I.GetPlayerTransf.position;
         result = PlayerControler.I.GetPlayerTransf.position;
         float rate = 360f / division;
-        float rad = 90 - rate * random * Mathf.Deg2Rad;
+        float rad = (90 - rate * random) * Mathf.Deg2Rad;
         result.x += radi * Mathf.Cos(rad);
         result.y += radi * Mathf.Sin(rad);
         return result;

@@ -25,7 +25,7 @@ public class Human : MonoBehaviour
         int _countIndex = Random.Range(1, _dividendNum + 1);
         float _kakudo = 360f / (float)_dividendNum;
         float _hougaku = 0f;
-        _hougaku = 90 - (_kakudo * _countIndex) * Mathf.Deg2Rad;
+        _hougaku = (90 - _kakudo * _countIndex) * Mathf.Deg2Rad;
         _spawnPos.x = _spawnPos.x + _distance * Mathf.Cos(_hougaku);
         _spawnPos.y = _spawnPos.y + _distance * Mathf.Sin(_hougaku);
 
