@@ -35,7 +35,6 @@ public class DockTests
 
     static int Cash { get { return LocalDataMgr.I.m_GameData.m_Cash; } }
 
-    // job 1
     [Fact]
     public void BootShowsSavedDataAndTheTutorialOnce()
     {
@@ -59,7 +58,6 @@ public class DockTests
         }
     }
 
-    // job 2
     [Fact]
     public void SticksFlyAndTurnTheShipInsideTheDock()
     {
@@ -74,7 +72,6 @@ public class DockTests
         }
     }
 
-    // job 3
     [Fact]
     public void UpgradeSensorShowsCostsAndBuysALevelThatIsKept()
     {
@@ -100,7 +97,6 @@ public class DockTests
         }
     }
 
-    // job 4
     [Fact]
     public void UnlockPanelShowsTheWeaponAndItsCostThenUnlocks()
     {
@@ -121,7 +117,7 @@ public class DockTests
         }
     }
 
-    // job 5 (seed 1 draws Deadly Weapon: all weapons hit 125%)
+    // seed 1 draws Deadly Weapon: all weapons hit 125%
     [Fact]
     public void RandomSupportDrawnThroughTheAdIsAppliedToTheNextRun()
     {
@@ -142,7 +138,7 @@ public class DockTests
         }
     }
 
-    // job 6 (seed 19: the rare draw, a ship above the unlock level)
+    // seed 19: the rare draw, a ship above the unlock level
     [Fact]
     public void GaragePaysForAShipWhoseLayoutTheNextRunFits()
     {
@@ -164,7 +160,6 @@ public class DockTests
         }
     }
 
-    // job 7
     [Fact]
     public void GiftPaysCashThroughTheAdOnce()
     {
@@ -185,7 +180,6 @@ public class DockTests
         }
     }
 
-    // job 8
     [Fact]
     public void SettingsAreSavedOrCancelledAndKept()
     {
@@ -220,7 +214,6 @@ public class DockTests
         }
     }
 
-    // job 9
     [Fact]
     public void RankingAndAchievementButtonsShowTheServiceOnlyInTheDock()
     {
@@ -233,7 +226,6 @@ public class DockTests
         }
     }
 
-    // job 10
     [Fact]
     public void DockDebugAddsMoneyAndDeletesAllData()
     {
@@ -257,7 +249,6 @@ public class DockTests
         }
     }
 
-    // job 11
     [Fact]
     public void WarpHolesAndDoorsLeaveByDifficultyOnceUnlocked()
     {

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Main (jobs 12-21 of DESIGN.md section 7), then the rules the runs rest on. Each run starts in the Dock and
+// A run in Main as the player plays it, then the rules the runs rest on. Each run starts in the Dock and
 // flies into a warp hole, as the player does; situations typed play meets only by luck (an enemy in the
 // line of fire, a weapon at a known place) are set up through the game's own calls.
 public class MainTests
@@ -105,10 +105,10 @@ public class MainTests
 
     static string Slots(params string[] _cells) { return string.Join(" ", _cells.OrderBy(s => s)); }
 
-    // ---- the jobs ----
+    // ---- playing a run ----
 
     [Fact]
-    public void Job12_StartRunAppliesUpgradesSupportAndShipThenTheTutorialOnce()
+    public void StartRunAppliesUpgradesSupportAndShipThenTheTutorialOnce()
     {
         using (Play play = new Play(() => Play.Save(LOCAL_DATA.TutorialData, new LocalDataMgr.TutorialData { m_TutoDock = true })))
         {
@@ -142,7 +142,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job13_PlayAPlanet()
+    public void APlanetScoresKillsTakesCashAndEndsOnItsTimer()
     {
         // one music track chosen: each planet plays it again
         using (Play play = Run(_save: () => Play.Save(LOCAL_DATA.GameData, new LocalDataMgr.GameData { m_SelectedMusicList = { (int)BgmType.InGame01 } })))
@@ -185,7 +185,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job14_FitAWeaponThenItWearsDownAndBreaks()
+    public void FitAWeaponThenItWearsDownAndBreaks()
     {
         using (Play play = Run())
         {
@@ -211,7 +211,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job15_StageItemAndStageBomb()
+    public void ShootingTheStageItemAndTheStageBomb()
     {
         using (Play play = Run(_seed: 5))   // Planet 1 has a stage item (10 hits)
         {
@@ -248,7 +248,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job16_PlayerBomb()
+    public void PlayerBombClearsTheEnemiesAroundWhileBombsLast()
     {
         using (Play play = Run())
         {
@@ -270,7 +270,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job17_DroneButton()
+    public void DroneButtonLaunchesADroneThatFollowsThenLeaves()
     {
         using (Play play = Run(_dock: () =>
         {
@@ -293,7 +293,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job18_MissesResurrectionAndResult()
+    public void MissesResurrectionAndResult()
     {
         using (Play play = Run(_save: () =>
         {
@@ -356,7 +356,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job19_PauseResumeReplayQuit()
+    public void PauseResumeReplayQuit()
     {
         using (Play play = Run())
         {
@@ -384,7 +384,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job20_Voyage()
+    public void VoyageIsEndlessWithItsSignalsRescueAndSupernova()
     {
         using (Play play = Run(4f, 6f, () =>
         {
@@ -440,7 +440,7 @@ public class MainTests
     }
 
     [Fact]
-    public void Job21_MainDebugPanel()
+    public void MainDebugPanelSwitchesEachCheat()
     {
         using (Play play = Run(_dock: () => GameArchive.I.SetShipType(SHIP_TYPE.Single)))
         {
