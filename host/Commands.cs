@@ -217,7 +217,7 @@ public class Commands
         m_Texts = now;
     }
 
-    // the scene, the flow states, every active text
+    // the scene, the flow states, the ship, what is near it, the sensor arrows, the weapons fitted, every active text
     void Show()
     {
         m_Out.WriteLine("scene: " + EngineLoop.CurrentScene);
@@ -242,7 +242,7 @@ public class Commands
             .Where(o => { WeaponData w = o.GetComponent<WeaponData>(); return w == null || !w.m_IsSet; })
             .OrderBy(o => Vector2.Distance(_from, o.transform.position))
             .ToList();
-        return seen.Take(15).Concat(seen.Skip(15).Where(IsTarget)).Select(o => Where(o.transform));
+        return seen.Take(15).Concat(seen.Skip(15).Where(IsTarget)).Select(o => NameAndPosition(o.transform));
     }
 
     static bool IsTarget(GameObject _o)
@@ -259,10 +259,10 @@ public class Commands
         return EngineLoop.AllObjects().Where(o => o.activeInHierarchy)
             .Select(o => o.GetComponent<WeaponSensorEffect>()).Where(s => s != null)
             .Select(s => (Transform)target.GetValue(s)).Where(t => t)
-            .Select(Where);
+            .Select(NameAndPosition);
     }
 
-    static string Where(Transform _t)
+    static string NameAndPosition(Transform _t)
     {
         return _t.name.Replace("(Clone)", "") + " (" + _t.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + _t.position.y.ToString("0.0", CultureInfo.InvariantCulture) + ")";
     }

@@ -152,8 +152,7 @@ public static partial class Scenes
         MultiTouchReciever touch = Build.Add<MultiTouchReciever>(Build.Obj("MultiTouch", canvas));
         Build.Set(touch, "m_TouchControllers", new[] { leftStick, rightStick });
 
-        GameObject flowObj = Build.Obj("DockFlow");
-        DockFlow flow = Build.Add<DockFlow>(flowObj);
+        DockFlow flow = Build.Add<DockFlow>(Build.Obj("DockFlow"));
         Build.Set(flow, "m_CashText", cashText);
         Build.Set(flow, "m_HighscoreText", highscoreText);
         Build.Set(flow, "m_WeaponMaterial", Resources.Load<Material>("Materials/Weapon"));

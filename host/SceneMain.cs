@@ -18,7 +18,7 @@ public static partial class Scenes
         MainPrefabs p = BuildMainPrefabs();
 
         // ---- the flow and the managers first (their Start runs before the ship's weapons start) ----
-        MainFlow flow = Build.Add<MainFlow>(Build.Obj("MainFlow"));
+        Build.Add<MainFlow>(Build.Obj("MainFlow"));
         MainManager manager = Build.Add<MainManager>(Build.Obj("MainManager"));
         StageMgr stageMgr = Build.Add<StageMgr>(Build.Obj("StageMgr"));
         EnemyMgr enemyMgr = Build.Add<EnemyMgr>(Build.Obj("EnemyMgr"));
@@ -202,10 +202,10 @@ public static partial class Scenes
         TouchController right = Stick("RightStick", sticks.transform, 300f, -250f, true);
         Build.Set(touch, "m_TouchControllers", new[] { left, right });
 
-        UiMainTutorial tutorial = MainTutorial(canvas);
-        UiResurrection resurrection = MainResurrection(canvas);
-        UiPause pause = MainPause(canvas);
-        UiResult result = MainResult(canvas, rigFollow);
+        MainTutorial(canvas);
+        MainResurrection(canvas);
+        MainPause(canvas);
+        MainResult(canvas, rigFollow);
         MainDebugPanel(canvas, playerWeak);
 
         // ---- MainManager ----

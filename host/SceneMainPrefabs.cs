@@ -7,13 +7,12 @@ using UnityEngine.UI;
 // Each template root lies under Build.Prefabs (inactive: templates never wake); the managers clone them.
 public static partial class Scenes
 {
-    // the Main scene's prefab templates, created under Build.Prefabs (inactive, they never wake), and the stage table
     class MainPrefabs
     {
-        public GameObject[] Weapons;            // StageMgr.m_WeaponPrefab, index = (int)WEAPON_TYPE (entry 0 None may be null; SingleShot = the main cannon)
-        public BulletData[] Bullets;            // MainManager.m_BulletDataArray, index = (int)PLAYER_BULLET, each with m_BulletType, m_Prefab, m_PoolNum (small, e.g. 30)
+        public GameObject[] Weapons;            // StageMgr.m_WeaponPrefab, index = (int)WEAPON_TYPE (entry 0 None is null; SingleShot = the main cannon)
+        public BulletData[] Bullets;            // MainManager.m_BulletDataArray, index = (int)PLAYER_BULLET, each with m_BulletType, m_Prefab, m_PoolNum (30)
         public DronePrefabData[] Drones;        // MainManager.m_DroneDataArray, index = (int)DRONE_TYPE
-        public EnemyData[] Enemies;             // EnemyMgr.m_EnemyData, index = (int)EnemyNo, each with m_EnemyPrefab, m_CanPoolNum (small), m_PoolObjs = new List<GameObject>()
+        public EnemyData[] Enemies;             // EnemyMgr.m_EnemyData, index = (int)EnemyNo, each with m_EnemyPrefab, m_CanPoolNum, m_PoolObjs (empty)
         public EnemyNo[] RandomEnemies;         // EnemyMgr.m_RandomEnemyArray
         public EnemyNo[] VoyageEnemies;         // EnemyMgr.m_VoyageEnemyArray
         public GameObject Money;                // MainManager.m_MoneyPrefab
@@ -22,9 +21,9 @@ public static partial class Scenes
         public GameObject StageItem, RescuePod, Treasure, Pirate, Supernova; // StageMgr.m_StageItemPrefab, m_RescuePosPrefab, m_TreasurePrefab, m_PiratePrefab, m_SupernovaPrefab
         public GameObject WeaponSensor;         // MainBinder.m_WeaponSensorPrefab (WeaponSensorEffect)
         public GameObject[] StageObjs;          // StageMgr.m_StageObjArray (boss-planet background objects, StageObj)
-        public GameObject[] Effects;            // EffectMgr.m_EffectPrefabs, index = (int)MAIN_EFFECT (plain objects, maybe a ParticleSystem)
+        public GameObject[] Effects;            // EffectMgr.m_EffectPrefabs, index = (int)MAIN_EFFECT (plain objects with a ParticleSystem)
         public GameObject[] EnemyDeathEffects;  // EffectMgr.m_EnemyDeathPrefabs, index = (int)EnemyNo
-        public StageData[] Stages;              // StageMgr.m_StageDataArray: designed planets (read StageMgr.SetStage: index = planet number; a handful, a boss planet among them, then endless)
+        public StageData[] Stages;              // StageMgr.m_StageDataArray: designed planets (index = planet number, see StageMgr.SetStage; Planet 3 the boss planet, then endless)
         public EnemyGroupData[] EndlessGroups;  // StageMgr.m_EndlessEnemyGroupArray
         public StageData[] VoyageStages;        // StageMgr.m_VoyageStageData
         public EnemyGroupData[] VoyageSpGroups; // StageMgr.m_VoyageSpGroupArray
