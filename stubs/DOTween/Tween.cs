@@ -17,7 +17,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        const double Eps = 1e-6;
+        protected const double Eps = 1e-6;
         internal float duration;
         internal int loops = 1;
         internal Ease ease = Ease.OutQuad;
@@ -140,7 +140,7 @@ namespace DG.Tweening
             double p = duration > 0 ? Evaluate(ease, (float)(time / duration)) * (double)duration : time;
             foreach (Item i in m_Items)
             {
-                if (i.done || p < i.pos - 1e-6) continue;
+                if (i.done || p < i.pos - Eps) continue;
                 if (i.call != null) { i.done = true; Call(i.call); }
                 else
                 {

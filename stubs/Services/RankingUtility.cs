@@ -5,24 +5,24 @@ using UnityEngine;
 
 public static class RankingUtility
 {
-    static Dictionary<ACHIEVEMENT, float> m_Progress = new Dictionary<ACHIEVEMENT, float>();
-    static Dictionary<string, long> m_Boards = new Dictionary<string, long>();
+    static Dictionary<ACHIEVEMENT, float> s_Progress = new Dictionary<ACHIEVEMENT, float>();
+    static Dictionary<string, long> s_Boards = new Dictionary<string, long>();
 
     public static void ReportProgress(ACHIEVEMENT _achievement, float _progress)
     {
-        m_Progress[_achievement] = _progress;
+        s_Progress[_achievement] = _progress;
     }
 
     public static void ReportScore()
     {
-        m_Boards["Highscore"] = LocalDataMgr.I.m_RankingData.Highscore;
-        m_Boards["Voyage Highscore"] = LocalDataMgr.I.m_RankingData.HighYoyageScore;
+        s_Boards["Highscore"] = LocalDataMgr.I.m_RankingData.Highscore;
+        s_Boards["Voyage Highscore"] = LocalDataMgr.I.m_RankingData.HighYoyageScore;
     }
 
     public static void ShowLeaderboardUI()
     {
         List<string> _lines = new List<string>();
-        foreach (KeyValuePair<string, long> _board in m_Boards)
+        foreach (KeyValuePair<string, long> _board in s_Boards)
         {
             _lines.Add(_board.Key + " " + _board.Value);
         }
@@ -32,7 +32,7 @@ public static class RankingUtility
     public static void ShowAchievementsUI()
     {
         List<string> _lines = new List<string>();
-        foreach (KeyValuePair<ACHIEVEMENT, float> _progress in m_Progress)
+        foreach (KeyValuePair<ACHIEVEMENT, float> _progress in s_Progress)
         {
             _lines.Add(_progress.Key + " " + Mathf.Min(_progress.Value * 100f, 100f).ToString("0") + "%");
         }

@@ -166,7 +166,7 @@ namespace UnityEngine
                 Type e = _t.IsArray ? _t.GetElementType() : _t.GetGenericArguments()[0];
                 var items = new List<object>();
                 if (_v != null) foreach (object x in (IList)_v) items.Add(Copy(x, e, _map, _depth + 1));
-                return Serial.Build(_t, e, items);
+                return Build(_t, e, items);
             }
             if (_depth > 10) return _t.IsValueType ? Activator.CreateInstance(_t) : null;
             object result = New(_t);
