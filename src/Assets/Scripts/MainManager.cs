@@ -403,9 +403,9 @@ public class MainManager : MonoBehaviour
                 }
                 else if (_array[i, n] != 0)
                 {
-                    int mainSlot = m_MaxSlot / 2 - (_array.GetLength(0) / 2);
-                    int targetX = n + mainSlot;
-                    int targetY = i + mainSlot;
+                    int offset = m_MaxSlot / 2 - (_array.GetLength(0) / 2);
+                    int targetX = n + offset;
+                    int targetY = i + offset;
 
                     GameObject prefab = StageMgr.I.GetWeaponPrefab((WEAPON_TYPE)_array[i, n]);
                     if (prefab)
@@ -445,9 +445,9 @@ public class MainManager : MonoBehaviour
 
         List<int> selectedList = SoundDefine.GetSelectedBgms();
         List<int> musicNoList = new List<int>();
-        for (int i = selectedList.Count, n = 0; n < i; n++)
+        for (int num = selectedList.Count, n = 0; n < num; n++)
         {
-            if (m_CurrentMusicNo != selectedList[n] || i == 1)
+            if (m_CurrentMusicNo != selectedList[n] || num == 1)
             {
                 musicNoList.Add(selectedList[n]);
             }
@@ -1063,7 +1063,7 @@ public class MainManager : MonoBehaviour
             return;
         }
 
-        for (int i = m_EquipedWeaponDataList.Count, n = 0; n < i; n++)
+        for (int num = m_EquipedWeaponDataList.Count, n = 0; n < num; n++)
         {
             if (m_IsNoDamage)
             {
@@ -1103,17 +1103,17 @@ public class MainManager : MonoBehaviour
                 }
                 else
                 {
-                    float maxHp = 1f;
+                    float alpha = 1f;
                     if (m_EquipedWeaponDataList[n].m_WeaponType == WEAPON_TYPE.Armor)
                     {
-                        maxHp = m_EquipedWeaponDataList[n].m_Hp / I.GetValue02(m_EquipedWeaponDataList[n].m_WeaponType);
+                        alpha = m_EquipedWeaponDataList[n].m_Hp / I.GetValue02(m_EquipedWeaponDataList[n].m_WeaponType);
 
                     }
                     else
                     {
-                        maxHp = (float)m_EquipedWeaponDataList[n].m_Hp / (float)CommonDefine.WeaponsDurability;
+                        alpha = (float)m_EquipedWeaponDataList[n].m_Hp / CommonDefine.WeaponsDurability;
                     }
-                    m_EquipedWeaponDataList[n].m_SpriteR.color = new Vector4(1f, 1f, 1f, maxHp);
+                    m_EquipedWeaponDataList[n].m_SpriteR.color = new Vector4(1f, 1f, 1f, alpha);
                 }
 
             }
@@ -1267,7 +1267,7 @@ public class MainManager : MonoBehaviour
 
             case ITEM_EFFECT.AddCash:
                 int val = 300 + (UnityEngine.Random.Range(1, 7) * 50);
-                m_Cash += val; ;
+                m_Cash += val;
                 UpdateMoney();
                 log = "+" + val + " CASH!";
                 break;
@@ -1411,9 +1411,9 @@ public class MainManager : MonoBehaviour
 
     public float MoveSpeedRate { get { return m_MoveSpeedRate; } }
 
-    float m_BombRange = 10f;
+    float m_BombRange = CommonDefine.BOMB_DEFAULT_RANGE;
     public float TimeBombTIme { get { return m_BombTime; } }
-    float m_BombTime = 1f;
+    float m_BombTime = CommonDefine.BOMB_DEFAULT_TIME;
 
     // 武器のダメージ
     public int GetWeaponsDamage(WEAPON_TYPE _type)
@@ -1446,8 +1446,7 @@ public class MainManager : MonoBehaviour
             return 30f;
         }
 
-        float moveSpeed = (int)MasterData.I.GetWeaponParam(_type).MoveSpeed;
-        return moveSpeed;
+        return (int)MasterData.I.GetWeaponParam(_type).MoveSpeed;
     }
 
     public int Score { get { return m_Score; } }
@@ -1481,26 +1480,17 @@ public class MainManager : MonoBehaviour
 
     public float GetAppearanceRate(WEAPON_TYPE _type)
     {
-        float rate = 0f;
-
-        rate = m_AllWeaponArrearanceRate[(int)_type];
-        return rate;
+        return m_AllWeaponArrearanceRate[(int)_type];
     }
 
     public float GetValue01(WEAPON_TYPE _type)
     {
-        float value = 1f;
-
-        value = m_AllWeaponValue01[(int)_type];
-        return value;
+        return m_AllWeaponValue01[(int)_type];
     }
 
     public float GetValue02(WEAPON_TYPE _type)
     {
-        float value = 1f;
-
-        value = m_AllWeaponValue02[(int)_type];
-        return value;
+        return m_AllWeaponValue02[(int)_type];
     }
 
     public int EquipedWeaponNum { get { return m_EquipedWeaponNum; } }
@@ -1510,8 +1500,7 @@ public class MainManager : MonoBehaviour
     {
         get
         {
-            bool canEquip = EquipedWeaponNum < EquipWeaponMax;
-            return canEquip;
+            return EquipedWeaponNum < EquipWeaponMax;
         }
     }
 }
