@@ -253,8 +253,7 @@ public class StageMgr : MonoBehaviour
             {
                 Destroy(m_StageObj);
             }
-            GameObject stageObj = Instantiate(m_StageObjArray[Random.Range(0, m_StageObjArray.Length)], m_StageObjParent, false);
-            m_StageObj = stageObj;
+            m_StageObj = Instantiate(m_StageObjArray[Random.Range(0, m_StageObjArray.Length)], m_StageObjParent, false);
         }
 
     }
@@ -294,7 +293,7 @@ public class StageMgr : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(CommonDefine.INTERVAL_VOYAGE_EVENT);
-            m_VoyageEnemySpawnTime = Mathf.Clamp(m_VoyageEnemySpawnTime -= 0.03f, 0.1f, 10);
+            m_VoyageEnemySpawnTime = Mathf.Clamp(m_VoyageEnemySpawnTime - 0.03f, 0.1f, 10);
             bool _canBossSpawn = false;
             if (m_BossObjCash == null)
             {
@@ -309,7 +308,7 @@ public class StageMgr : MonoBehaviour
 
             for (int i = 0; i < System.Enum.GetValues(typeof(VOYAGE_EVENT)).Length; i++)
             {
-                if(!_canBossSpawn && i == 1)
+                if(!_canBossSpawn && i == (int)VOYAGE_EVENT.HuntBoss)
                 {
                     continue;
                 }
@@ -354,8 +353,7 @@ public class StageMgr : MonoBehaviour
 
     StageData GenerateEndlessStageData()
     {
-        StageData result;
-        result = new StageData();
+        StageData result = new StageData();
         if (MainManager.I.CurrentStageNo % 5 == 0)
         {
             result.IsBossStage = true;
@@ -383,10 +381,8 @@ public class StageMgr : MonoBehaviour
             }
             for (int numOfIndex = 0; numOfIndex < groupNum; numOfIndex++)
             {
-                EnemyGroupData data;
-                data = new EnemyGroupData();
                 int random = indexList[Random.Range(0, indexList.Count)];
-                data = m_EndlessEnemyGroupArray[random];
+                EnemyGroupData data = m_EndlessEnemyGroupArray[random];
                 if (data.m_EnemyNo == EnemyNo.Rotater || data.m_EnemyNo == EnemyNo.MiniRotater)
                 {
                     indexList.Remove(random);
@@ -542,8 +538,8 @@ public class StageMgr : MonoBehaviour
             {
                 for (int typeNo = 2; typeNo < typeNum; typeNo++)
                 {
-                    float rate2 = MainManager.I.GetAppearanceRate((WEAPON_TYPE)typeNo);
-                    rateTotal += rate2;
+                    float appearanceRate = MainManager.I.GetAppearanceRate((WEAPON_TYPE)typeNo);
+                    rateTotal += appearanceRate;
                     if (r < rateTotal)
                     {
                         num = typeNo;
@@ -565,8 +561,7 @@ public class StageMgr : MonoBehaviour
             spawnPosAdd.y = Random.Range(StageMinPos.y + areaHeight * y, StageMinPos.y + areaHeight * ( y + 1));
 
             float startAngle = Random.Range(0, 4) * 90;
-            GameObject weapon =
-                Instantiate(m_WeaponPrefab[num], spawnPosAdd, Quaternion.Euler(0, 0, startAngle), m_WeaponParent);
+            Instantiate(m_WeaponPrefab[num], spawnPosAdd, Quaternion.Euler(0, 0, startAngle), m_WeaponParent);
         }
 
     }
@@ -683,15 +678,12 @@ public class StageMgr : MonoBehaviour
     {
         Vector2 result = Vector2.zero;
         int division = 20;
-        float radi = _radi;
-        int random = 0;
-        random = Random.Range(1, division + 1);
-        result = PlayerControler.I.GetPlayerTransf.position;
+        int random = Random.Range(1, division + 1);
         result = PlayerControler.I.GetPlayerTransf.position;
         float rate = 360f / division;
         float rad = (90 - rate * random) * Mathf.Deg2Rad;
-        result.x += radi * Mathf.Cos(rad);
-        result.y += radi * Mathf.Sin(rad);
+        result.x += _radi * Mathf.Cos(rad);
+        result.y += _radi * Mathf.Sin(rad);
         return result;
     }
 
@@ -710,9 +702,8 @@ public class StageMgr : MonoBehaviour
                 break;
             }
         }
-        Vector2 spawnPos = _pos;
         float startAngle = Random.Range(0, 4) * 90;
-        Instantiate(m_WeaponPrefab[type], spawnPos, Quaternion.Euler(0, 0, startAngle), m_WeaponParent);
+        Instantiate(m_WeaponPrefab[type], _pos, Quaternion.Euler(0, 0, startAngle), m_WeaponParent);
     }
 
     public void CheckSpawnEnemy()
@@ -790,8 +781,7 @@ public class StageMgr : MonoBehaviour
 
     public GameObject GetWeaponPrefab(WEAPON_TYPE _type)
     {
-        GameObject prefab = m_WeaponPrefab[(int)_type];
-        return prefab;
+        return m_WeaponPrefab[(int)_type];
     }
     public Color EnemyColor { get { return m_EnemyColor; } }
     public Color GroundColor { get { return m_GroundColor; } }
