@@ -356,8 +356,7 @@ public static class CommonDefine
 	public static int GIFT_VALUE
 	{
 		get {
-			int _value = Mathf.Clamp( 3000 + 50 * LocalDataMgr.I.m_GameData.m_CountGift, 3000, 5000 );
-			return _value;
+			return Mathf.Clamp( 3000 + 50 * LocalDataMgr.I.m_GameData.m_CountGift, 3000, 5000 );
 		}
 	}
 
@@ -377,12 +376,11 @@ public static class CommonDefine
 		}
 		int[] _exp = new int[]{ 0, 200, 500, 900, 1420, 2096, 2975, 4117, 5602, 7533, 10043, 13306, 17548, 23062, 30231, 39550, 51665, 67415, 87889, 114506, 149107, 194089, 252566, 328586, 427412, 555885, -1 };
 		_lv = Mathf.Clamp( _lv, 0, _exp.Length - 1 );
-		if ( (int)System.Enum.GetValues(typeof(SHIP_TYPE)).Length != _exp.Length )
+		if ( System.Enum.GetValues(typeof(SHIP_TYPE)).Length != _exp.Length )
 		{
 			Debug.LogError( "UnlockLvUpに必要なCashの配列の定義が足りません" );
 		}
-		int _value = _exp[ _lv ];
-		return _value;
+		return _exp[ _lv ];
 	}
 
 	public static int[,] GetWeaponArray( SHIP_TYPE _type )
@@ -701,16 +699,13 @@ public static class CommonDefine
 	{
 		int _typeNo = (int)_type;
 		_typeNo = Mathf.Clamp ( _typeNo, 0, GameArchive.I.m_WeaponSprite.Length - 1 );
-		Sprite _sprite = GameArchive.I.m_WeaponSprite [_typeNo];
-		return _sprite;
+		return GameArchive.I.m_WeaponSprite [_typeNo];
 	}
 
 	public static Sprite LoadDroneSprite( DRONE_TYPE _type )
 	{
-		Sprite _sprite;
 		string _path = ResourcePath.GetPath ( ResourcePath.RESOURCE_TYPE.IconDrone ) + _type.ToString ();
-		_sprite = LoadResource.LoadAt<Sprite> ( _path );
-		return _sprite;
+		return LoadResource.LoadAt<Sprite> ( _path );
 	}
 
 	public static List<int> GetDroneTypeArray( int _listNo )
@@ -790,8 +785,7 @@ public static class CommonDefine
 			_areaArray = new ENEMY_SPAWN_AREA[]{ ENEMY_SPAWN_AREA.Free };
 			break;
 		}
-		ENEMY_SPAWN_AREA _areaType = _areaArray [Random.Range(0, _areaArray.Length)];
-		return _areaType;
+		return _areaArray [Random.Range(0, _areaArray.Length)];
 	}
 
 	public static float TIME_LONG_TAP_TRIGGER = 0.5F;

@@ -5,14 +5,12 @@ public static class SoundDefine
 {
 	public static string GetBgmPath( BgmType _type )
 	{
-		string _path = ResourcePath.GetPath( ResourcePath.RESOURCE_TYPE.BgmClip ) + _type.ToString();
-		return _path;
+		return ResourcePath.GetPath( ResourcePath.RESOURCE_TYPE.BgmClip ) + _type.ToString();
 	}
 
 	public static string GetEnvClipPath( EnvSoundType _type )
 	{
-		string _path = ResourcePath.GetPath( ResourcePath.RESOURCE_TYPE.EnvClip ) + _type.ToString();
-		return _path;
+		return ResourcePath.GetPath( ResourcePath.RESOURCE_TYPE.EnvClip ) + _type.ToString();
 	}
 
 	public static List<int> GetSelectedBgms()

@@ -49,7 +49,7 @@ public class EnemyCommonParam : MonoBehaviour
         SetColl(false);
 
         //  現在ステージのHPの割合と現在武器の数に応じてHP変更
-        m_Hp = (int)((float)m_MaxHp * StageMgr.I.EnemyHpRate);
+        m_Hp = (int)(m_MaxHp * StageMgr.I.EnemyHpRate);
         if (CommonDefine.IsBoss(MyEnmeyNo))
         {
             m_Hp += (MainManager.I.EquipedWeaponNum * 500);

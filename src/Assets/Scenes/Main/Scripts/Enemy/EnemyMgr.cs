@@ -66,10 +66,10 @@ public class EnemyMgr : MonoBehaviour
     /// <returns></returns>
     IEnumerator RhythmCycle()
     {
-        WaitForSeconds m_RhythmDelay = new WaitForSeconds(m_TimeRhythm);
+        WaitForSeconds _delay = new WaitForSeconds(m_TimeRhythm);
         while (true)
         {
-            yield return m_RhythmDelay;
+            yield return _delay;
             if (m_CurrentRhythm == 0)
             {
                 m_CurrentRhythm = 1;
@@ -317,7 +317,7 @@ public class EnemyMgr : MonoBehaviour
                 {
                     _distance += _countIndex / _dividendNum * 5;
                 }
-                float _kakudo = 360f / (float)_dividendNum;
+                float _kakudo = 360f / _dividendNum;
                 float _hougaku = 0f;
                 if (_area == ENEMY_SPAWN_AREA.PlayerAroundModeVoyage)
                 {

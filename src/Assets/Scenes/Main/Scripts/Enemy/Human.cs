@@ -19,18 +19,17 @@ public class Human : MonoBehaviour
     {
         m_Parent = _parent;
 
-        Vector2 _spawnPos = m_HumanTransf.position;
+        Vector2 _targetPos = m_HumanTransf.position;
         int _dividendNum = 20;
         float _distance = Random.Range(5f, 20f);
         int _countIndex = Random.Range(1, _dividendNum + 1);
-        float _kakudo = 360f / (float)_dividendNum;
-        float _hougaku = 0f;
-        _hougaku = (90 - _kakudo * _countIndex) * Mathf.Deg2Rad;
-        _spawnPos.x = _spawnPos.x + _distance * Mathf.Cos(_hougaku);
-        _spawnPos.y = _spawnPos.y + _distance * Mathf.Sin(_hougaku);
+        float _kakudo = 360f / _dividendNum;
+        float _hougaku = (90 - _kakudo * _countIndex) * Mathf.Deg2Rad;
+        _targetPos.x = _targetPos.x + _distance * Mathf.Cos(_hougaku);
+        _targetPos.y = _targetPos.y + _distance * Mathf.Sin(_hougaku);
 
         //  移動処理
-        m_HumanTransf.DOMove(_spawnPos, 2f).OnComplete(() => {
+        m_HumanTransf.DOMove(_targetPos, 2f).OnComplete(() => {
             m_Coll.enabled = true;
         });
 
