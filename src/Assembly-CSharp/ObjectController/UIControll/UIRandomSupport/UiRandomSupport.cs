@@ -99,9 +99,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
 
     private void ChangeSupportText()
     {
-        var currentSp = GameArchive.I.CurrentSupport;
-        var test = CommonDefine.GetRandomSupportLog();
-        m_SupportText.text = test;
+        m_SupportText.text = CommonDefine.GetRandomSupportLog();
     }
 
 

@@ -247,24 +247,24 @@ public class UiUpgrade : StateObjectBase<UiUpgrade, UiUpgrade.State>
         int t_maxLv = 0;
         int t_cost = 0;
 
-        bool t_getABomb = true;
+        bool t_canBuy = true;
 
         t_nowLv = GameArchive.I.GetUpgradeLv(_upgradeType, _weaponType, _weaponElementNo, _upgradeShipType, _upgradeBombType);
         t_maxLv = UpgradeMaster.I.GetMaxLv(_upgradeType, _weaponType, _weaponElementNo, _upgradeShipType, _upgradeBombType);
         if(t_nowLv >= t_maxLv)
         {
-            t_getABomb = false;
+            t_canBuy = false;
         }
         else
         {
             t_cost = UpgradeMaster.I.GetCost(t_nowLv + 1, _upgradeType, _weaponType, _weaponElementNo, _upgradeShipType, _upgradeBombType);
             if (LocalDataMgr.I.m_GameData.m_Cash < t_cost)
             {
-                t_getABomb = false;
+                t_canBuy = false;
             }
         }
 
-        if (t_getABomb)
+        if (t_canBuy)
         {
             // 効果音
             SoundMgr.I.PlaySe(SeType.BuyUpgrade);
@@ -277,7 +277,7 @@ public class UiUpgrade : StateObjectBase<UiUpgrade, UiUpgrade.State>
 
             DockFlow.I.UpdateCashText();
             SetAllSetter();
-            var t_report = ((float)(LocalDataMgr.I.m_GameData.m_UpgradeNum)) / 100f;
+            var t_report = LocalDataMgr.I.m_GameData.m_UpgradeNum / 100f;
             RankingUtility.ReportProgress(ACHIEVEMENT.ModifyWeapon100time, t_report);
         }
         else

@@ -18,7 +18,7 @@ public class Treasure : MonoBehaviour {
 
 		m_WeaponSensor = Instantiate(MainBinder.I.m_WeaponSensorPrefab,
 										MainBinder.I.m_VoyageSensorTransf,
-										false) as GameObject;
+										false);
 		WeaponSensorEffect sensor = m_WeaponSensor.GetComponent<WeaponSensorEffect>();
 		sensor.SetSensor(transform, Color.green, 120f);
 	}

@@ -245,11 +245,7 @@ public class SettingUI : StateObjectBase<SettingUI, SettingUI.State>
 
     public void PushDeveloperButton()
     {
-        string _url = string.Empty;
-
-        _url = "http://play.google.com/store/apps/developer?id=Example.Studio";
-
-        Application.OpenURL(_url);
+        Application.OpenURL("http://play.google.com/store/apps/developer?id=Example.Studio");
     }
 
 

@@ -45,7 +45,7 @@ public class UiDockDebug : MonoBehaviour
 
         SelnobexTime.SetTimeScale(1);
 
-        SceneManager.LoadScene(CommonDefine.GetSceneString((SCENE.GameStart)));
+        SceneManager.LoadScene(CommonDefine.GetSceneString(SCENE.GameStart));
     }
 
 

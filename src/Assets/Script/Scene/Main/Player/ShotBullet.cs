@@ -15,7 +15,7 @@ public class ShotBullet : MonoBehaviour
 
     void Start ()
     {
-        m_Transf = base.transform;
+        m_Transf = transform;
 
         float param = 1f;
         switch(m_WeaponType)

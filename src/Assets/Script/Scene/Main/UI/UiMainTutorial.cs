@@ -50,7 +50,7 @@ public class UiMainTutorial : StateObjectBase<UiMainTutorial, UiMainTutorial.Sta
     {
         if ( UiMainTutorial.I != null )
         {
-            Destroy( base.gameObject );
+            Destroy( gameObject );
             return;
         }
         UiMainTutorial.I = this;

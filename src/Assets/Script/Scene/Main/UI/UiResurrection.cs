@@ -35,7 +35,7 @@ public class UiResurrection : StateObjectBase<UiResurrection, UiResurrection.Sta
     {
         if ( UiResurrection.I != null )
         {
-            Destroy( base.gameObject );
+            Destroy( gameObject );
             return;
         }
         UiResurrection.I = this;

@@ -25,7 +25,7 @@ public class WeaponData : MonoBehaviour
 
 	void Start ()
     {
-        m_Transf = base.transform;
+        m_Transf = transform;
 
         // ドローンの場合
         if(m_IsDrone)

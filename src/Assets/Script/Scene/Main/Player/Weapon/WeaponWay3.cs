@@ -17,7 +17,7 @@ public class WeaponWay3 : MonoBehaviour
         float param = MainManager.I.GetValue02(WEAPON_TYPE.Way3); 
         m_Interval /= param;
 
-        m_Transf = base.transform;
+        m_Transf = transform;
         m_Timer = m_Interval + Random.Range( 0f, 0.5f );
     }
 
